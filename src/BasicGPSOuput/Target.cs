@@ -476,8 +476,8 @@ namespace BasicGPSOuput
             {
                 setUpLabels();
                 //Load position file
-                string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-                path = path + "\\PositionsFile.gpsd";
+                string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                path = System.IO.Path.Combine(path, "PositionsFile.gpsd");
                 Positions = loadFile(path);
 
                 //Sort by name
@@ -695,8 +695,8 @@ namespace BasicGPSOuput
                 marker = '"';
                 convert = '\'';
 
-                string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-                path = path + "\\PositionsFile.gpsd";
+                string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                path = System.IO.Path.Combine(path, "PositionsFile.gpsd");
 
                 string writeFile = string.Empty;
 
@@ -871,7 +871,7 @@ namespace BasicGPSOuput
         {
             //BasicGPS 2.0.2.4 -support for import of LOC files
             //Install directory - Caches are saved in this root
-            string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
             //Load cache file Dialog
             OpenFileDialog ofg = new OpenFileDialog();
@@ -953,8 +953,8 @@ namespace BasicGPSOuput
             try
             {
                 //Load position file
-                string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-                path = path + "\\PositionsFile.gpsd";
+                string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                path = System.IO.Path.Combine(path, "PositionsFile.gpsd");
                 Positions = loadFile(path);
 
                 //Sort by name
@@ -1682,7 +1682,7 @@ namespace BasicGPSOuput
 // N 45°12.0634
 // W 21° .003
 
-        private string getDMFormat(string dim, double posValue)
+        public static string getDMFormat(string dim, double posValue)
         {
             char filler = new char();
             filler = ' ';
