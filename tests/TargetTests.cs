@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using BasicGPSOuput;
 using Xunit;
@@ -26,12 +27,11 @@ namespace BasicGPS.Tests
             dialogs.Dispose();
         }
 
-        Target Open(SetupOptions options = null)
+        void Open(SetupOptions options = null)
         {
             target = new Target();
             target.myOptions = options ?? new SetupOptions();
             target.Show();
-            return target;
         }
 
         void Fill(string name, string latitude, string longitude)
@@ -48,7 +48,7 @@ namespace BasicGPS.Tests
         public void ListsTheSavedCachesByNameAndPickingOneFillsItsFields()
         {
             Open();
-            Assert.Equal(new object[] { "Alpha", "Zulu" }, List.Items.Cast());
+            Assert.Equal(new object[] { "Alpha", "Zulu" }, List.Items.Cast<object>());
             Assert.Equal("55.5", Ui.Text(target, "txtLatitude"));
 
             List.SelectedIndex = 1;
@@ -170,7 +170,7 @@ namespace BasicGPS.Tests
             dialogs.Answer(Dialogs.Open(Ui.Data("caches.gpx")));
             Ui.Click(target, "btnImport_Click");
             Assert.Contains(Gpx + ";55.94701;-3.20166;<?xml version='1.0' encoding='utf-8'?><gpx><code>GC4X5Y6</code><name>Castle View</name>", Ui.Caches);
-            Assert.Equal(new object[] { "Alpha", Gpx, Loc, "Zulu" }, List.Items.Cast());
+            Assert.Equal(new object[] { "Alpha", Gpx, Loc, "Zulu" }, List.Items.Cast<object>());
         }
 
         [Fact]
@@ -219,16 +219,6 @@ namespace BasicGPS.Tests
             Assert.True((bool)Ui.Call(target, "CheckPositionValid", -90.0, 180.0));
             Assert.False((bool)Ui.Call(target, "CheckPositionValid", 90.1, 0.0));
             Assert.False((bool)Ui.Call(target, "CheckPositionValid", 0.0, -180.1));
-        }
-    }
-
-    static class ItemsExtensions
-    {
-        public static object[] Cast(this ComboBox.ObjectCollection items)
-        {
-            object[] all = new object[items.Count];
-            items.CopyTo(all, 0);
-            return all;
         }
     }
 }
