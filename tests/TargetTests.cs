@@ -145,7 +145,7 @@ namespace BasicGPS.Tests
         {
             Open(Ui.Settings(posUnits: "DMSFormat"));
             List.SelectedIndex = 1;
-            Assert.Equal("N   1\u00b0 0", Ui.Text(target, "txtLatitude"));
+            Assert.Equal("N   1\u00b0 0.0", Ui.Text(target, "txtLatitude"));
             Ui.Click(target, "BtnSelect_Click");
             Assert.Equal(1.0, target.tarLatitude);
             Assert.Equal("Zulu", target.tarName);
@@ -208,8 +208,11 @@ namespace BasicGPS.Tests
             Assert.Equal("W   3\u00b0 17.0319", Target.getDMFormat("Long", -3.283865));
             Assert.Equal("S  33\u00b0 52.5", Target.getDMFormat("Lat", -33.875));
             Assert.Equal("E 151\u00b0 12.6", Target.getDMFormat("Long", 151.21));
+            Assert.Equal("N  56\u00b0 12.0", Target.getDMFormat("Lat", 56.2));
+            Assert.Equal("W   4\u00b0 12.0", Target.getDMFormat("Long", -4.2));
             Assert.Equal(-33.875, (double)Ui.Call(target, "getDecimalFormat", "S  33\u00b0 52.5"), 9);
             Assert.Equal(151.21, (double)Ui.Call(target, "getDecimalFormat", "E 151\u00b0 12.6"), 9);
+            Assert.Equal(-4.2, (double)Ui.Call(target, "getDecimalFormat", "W   4\u00b0 12.0"), 9);
         }
 
         [Fact]

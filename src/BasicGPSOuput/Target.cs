@@ -1721,7 +1721,7 @@ namespace BasicGPSOuput
                 if (posValue > 0)
                 {
                     //Northern Dimension
-                    data = "N " + Deg.ToString() + '°' + " " + Sx.ToString();
+                    data = "N " + Deg.ToString() + '°' + " " + Sx.ToString("0.0###");
                     return data;
                 }
                 if (posValue < 0)
@@ -1731,13 +1731,13 @@ namespace BasicGPSOuput
                     Sx = Sx * -1;
                     Deg = Dx.ToString();
                     Deg = Deg.PadLeft(3, filler);
-                    data = "S " + Deg.ToString() + '°' + " " + Sx.ToString();
+                    data = "S " + Deg.ToString() + '°' + " " + Sx.ToString("0.0###");
                     return data;
                 }
                 if (posValue == 0)
                 {
                     //special case Zero New Zone D = 0 M = 0 D = 0
-                    data = Deg.ToString() + '°' + " " + Sx.ToString();
+                    data = Deg.ToString() + '°' + " " + Sx.ToString("0.0###");
                     return data;
                 }
                 return data;
@@ -1764,7 +1764,7 @@ namespace BasicGPSOuput
                 if (posValue > 0)
                 {
                     //East Dimension
-                    data = "E " + Deg.ToString() + '°' + " " + Sx.ToString();
+                    data = "E " + Deg.ToString() + '°' + " " + Sx.ToString("0.0###");
                     return data;
                 }
                 if (posValue < 0)
@@ -1775,13 +1775,13 @@ namespace BasicGPSOuput
                     Deg = Dx.ToString();
                     Deg = Deg.PadLeft(3, filler);
 
-                    data = "W " + Deg.ToString() + '°' + " " + Sx.ToString();
+                    data = "W " + Deg.ToString() + '°' + " " + Sx.ToString("0.0###");
                     return data;
                 }
                 if (posValue == 0)
                 {
                     //special case Zero New Zone D = 0 M = 0 D = 0
-                    data = Deg.ToString() + '°' + " " + Sx.ToString();
+                    data = Deg.ToString() + '°' + " " + Sx.ToString("0.0###");
                     return data;
                 }
                 return data;
