@@ -35,6 +35,16 @@ namespace BasicGPSOuput
             {
                 components.Dispose();
             }
+            if( disposing )
+            {
+                mypen.Dispose();
+                thickPen.Dispose();
+                BigPen.Dispose();
+                thickRed.Dispose();
+                Redpen.Dispose();
+                redBrush.Dispose();
+                bluePen.Dispose();
+            }
             base.Dispose( disposing );
         }
 
@@ -148,7 +158,7 @@ namespace BasicGPSOuput
                     break;
             }
 
-            dc.DrawRectangle(new Pen(Color.Black), r);
+            dc.DrawRectangle(mypen, r);
 			
 
 			try
@@ -310,7 +320,7 @@ namespace BasicGPSOuput
                     
 
                     //this shows the heading of the device as an offset to the heading
-                    dc.DrawLine(new Pen(Color.Red, 2f), Origin.X, 80, Origin.X, Origin.Y - 23);
+                    dc.DrawLine(thickRed, Origin.X, 80, Origin.X, Origin.Y - 23);
                     dc.FillPolygon(redBrush, testPoints);
                     dc.DrawEllipse(thickPen, Origin.X - 3, Origin.Y - 3, 5, 5);
 
@@ -331,7 +341,10 @@ namespace BasicGPSOuput
                         fixedBearing = fixAngle(heading - bearing);
                         BearingPoints = rotatePoints(BearingPoints, Origin, Convert.ToDouble(fixedBearing));
                         dc.DrawLines(bluePen, BearingPoints);
-                        dc.DrawLine(new Pen(Color.Blue, 1f), Origin.X, Origin.Y, BearingPoints[2].X, BearingPoints[2].Y);
+                        using (Pen cachePen = new Pen(Color.Blue, 1f))
+                        {
+                            dc.DrawLine(cachePen, Origin.X, Origin.Y, BearingPoints[2].X, BearingPoints[2].Y);
+                        }
                     }//end if (showCache)
                 }//end if small
                 else
@@ -469,7 +482,10 @@ namespace BasicGPSOuput
                     testPoints[2] = new Point(128, 76);
 
                     //this shows the heading of the device as an offset to the heading
-                    dc.DrawLine(new Pen(Color.Red, 4f), Origin.X, 160, Origin.X, Origin.Y - 46);
+                    using (Pen headingPen = new Pen(Color.Red, 4f))
+                    {
+                        dc.DrawLine(headingPen, Origin.X, 160, Origin.X, Origin.Y - 46);
+                    }
                     dc.FillPolygon(redBrush, testPoints);
                     dc.DrawEllipse(thickPen, Origin.X - 6, Origin.Y - 6, 10, 10);
 
@@ -489,7 +505,10 @@ namespace BasicGPSOuput
                         fixedBearing = fixAngle(heading - bearing);
                         BearingPoints = rotatePoints(BearingPoints, Origin, Convert.ToDouble(fixedBearing));
                         dc.DrawLines(bluePen, BearingPoints);
-                        dc.DrawLine(new Pen(Color.Blue, 1f), Origin.X, Origin.Y, BearingPoints[2].X, BearingPoints[2].Y);
+                        using (Pen cachePen = new Pen(Color.Blue, 1f))
+                        {
+                            dc.DrawLine(cachePen, Origin.X, Origin.Y, BearingPoints[2].X, BearingPoints[2].Y);
+                        }
                     }//end if (showCache)
 
                 }//end if big

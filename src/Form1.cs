@@ -56,6 +56,12 @@ namespace BasicGPSOuput
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                //closed by the title bar as well as by Exit
+                timer1.Enabled = false;
+                gps.Close();
+            }
             if (disposing && components != null)
             {
                 components.Dispose();

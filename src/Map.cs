@@ -169,13 +169,13 @@ namespace BasicGPSOuput
                 if (TarLat == 0 && TarLong == 0)
                 {
                     return urlx.ToString()  + changeDecimalSeperator(Latitude) + "," + changeDecimalSeperator(Longitude) +
-                            "&zoom=" + zoom.ToString() + "&size=255x255&maptype=roadmap|mobile=true" + urlYou.ToString() + changeDecimalSeperator(Latitude) + "," + 
+                            "&zoom=" + zoom.ToString() + "&size=255x255&maptype=roadmap&mobile=true" + urlYou.ToString() + changeDecimalSeperator(Latitude) + "," + 
                             changeDecimalSeperator(Longitude) + urlend.ToString();
                 }
                 else
                 {
                     return urlx.ToString() + changeDecimalSeperator(Latitude) + "," + changeDecimalSeperator(Longitude) +
-                          "&zoom=" + zoom.ToString() + "&size=255x255&maptype=roadmap|mobile=true" + urlYou.ToString() + changeDecimalSeperator(Latitude) + "," +
+                          "&zoom=" + zoom.ToString() + "&size=255x255&maptype=roadmap&mobile=true" + urlYou.ToString() + changeDecimalSeperator(Latitude) + "," +
                           changeDecimalSeperator(Longitude) + urlcache.ToString() + changeDecimalSeperator(TarLat) + "," + 
                           changeDecimalSeperator(TarLong) + urlend.ToString();
                 }

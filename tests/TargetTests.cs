@@ -56,6 +56,13 @@ namespace BasicGPS.Tests
             Assert.Equal("1", Ui.Text(target, "txtLatitude"));
             Assert.Equal("2", Ui.Text(target, "txtLongitude"));
             Assert.Equal("NOT FOUND", Status.Text);
+
+            // a badly formed entry is left out, not the entries after it
+            target.Dispose();
+            Ui.Reset(Alpha, "Bad;5x;1;*;0", Zulu);
+            Open();
+            Assert.StartsWith("Error in 'loadFile()'", dialogs.Said[0]);
+            Assert.Equal(new object[] { "Alpha", "Zulu" }, List.Items.Cast<object>());
         }
 
         [Fact]
@@ -63,11 +70,21 @@ namespace BasicGPS.Tests
         {
             Open();
             Ui.Click(target, "btnNew_Click");
+            Fill("Home", "55.98x", "-3.670892");
+            Ui.Click(target, "btnUpdate_Click");
+            Assert.Equal("Please Check Position Data!", dialogs.Said[0]);
+            Assert.DoesNotContain("Home", Ui.Caches);
+
             Fill("Home", "55.9889017", "-3.670892");
             Ui.Click(target, "btnUpdate_Click");
-
             Assert.Contains("Home;55.9889017;-3.670892;*;0|", Ui.Caches);
             Assert.Equal("Home", List.SelectedItem);
+
+            // the separators of the cache file are left out of a name
+            Ui.Click(target, "btnNew_Click");
+            Fill("Shed;West|2", "56", "-3");
+            Ui.Click(target, "btnUpdate_Click");
+            Assert.Contains("|ShedWest2;56;-3;*;0|", Ui.Caches);
         }
 
         [Fact]
@@ -127,9 +144,15 @@ namespace BasicGPS.Tests
         public void SelectHandsTheCacheBackAfterAWarningWhenItIsFound()
         {
             Open();
+            Ui.Type(target, "txtLatitude", "55.5x");
+            Ui.Click(target, "BtnSelect_Click");
+            Assert.Equal("Please Check Position Data!", dialogs.Said[0]);
+            Assert.True(target.Visible);
+
+            Ui.Type(target, "txtLatitude", "55.5");
             dialogs.Answer(Dialogs.No);
             Ui.Click(target, "BtnSelect_Click");
-            Assert.StartsWith("You have Selected a Cache which is Already Marked as being 'FOUND'", dialogs.Said[0]);
+            Assert.StartsWith("You have Selected a Cache which is Already Marked as being 'FOUND'", dialogs.Said[1]);
             Assert.True(target.Visible);
 
             dialogs.Answer(Dialogs.Yes);

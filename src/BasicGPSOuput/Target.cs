@@ -332,9 +332,20 @@ namespace BasicGPSOuput
 		{
             position loader = new position();
             bool exists = false;
+            double latd, longd;
+
+            //strip separator chars from names
+            txtName.Text = txtName.Text.Replace("|", "");
+            txtName.Text = txtName.Text.Replace(";", "");
 
             if (txtName.Text.Length > 0 && txtLatitude.Text.Length > 0 && txtLongitude.Text.Length > 0)
             {
+                if (!myOptions.posUnits.Equals("DMSFormat") && !(Double.TryParse(txtLatitude.Text, out latd) && Double.TryParse(txtLongitude.Text, out longd)))
+                {
+                    MessageBox.Show("Please Check Position Data!", "BasicGPS", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                    return;
+                }
+
                 foreach (position pos in Positions)
                 {
                     if (pos.name.Equals(txtName.Text.ToString()))
@@ -590,6 +601,12 @@ namespace BasicGPSOuput
             }
             else
             {
+                double latd, longd;
+                if (!(Double.TryParse(txtLatitude.Text, out latd) && Double.TryParse(txtLongitude.Text, out longd)))
+                {
+                    MessageBox.Show("Please Check Position Data!", "BasicGPS", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                    return;
+                }
                 tarLatitude = Convert.ToDouble(txtLatitude.Text);
                 tarLongitude = Convert.ToDouble(txtLongitude.Text);
                 tarName = txtName.Text.ToString();
@@ -662,13 +679,20 @@ namespace BasicGPSOuput
                                 string[] sepLine = line.Split(sep146);
                                 if (sepLine.Length == 5)
                                 {
-                                    pointer = new position();
-                                    pointer.name = sepLine[0].ToString();
-                                    pointer.Latitude = Convert.ToDouble(sepLine[1].ToString());
-                                    pointer.Longitude = Convert.ToDouble(sepLine[2].ToString());
-                                    pointer.link = sepLine[3].ToString();
-                                    pointer.status = Convert.ToInt32(sepLine[4].ToString());
-                                    loader.Add(pointer);
+                                    try
+                                    {
+                                        pointer = new position();
+                                        pointer.name = sepLine[0].ToString();
+                                        pointer.Latitude = Convert.ToDouble(sepLine[1].ToString());
+                                        pointer.Longitude = Convert.ToDouble(sepLine[2].ToString());
+                                        pointer.link = sepLine[3].ToString();
+                                        pointer.status = Convert.ToInt32(sepLine[4].ToString());
+                                        loader.Add(pointer);
+                                    }
+                                    catch (System.Exception ex)
+                                    {
+                                        MessageBox.Show("Error in 'loadFile()': " + ex.Message.ToString());
+                                    }
                                 }
                             }
                         }
@@ -821,7 +845,7 @@ namespace BasicGPSOuput
         private void btnNew_Click(object sender, System.EventArgs e)
 		{
             //clear contents lat and lon contents
-            if (txtName.Text.Length > 0 && txtLatitude.Text.Length > 0 && txtLongitude.Text.Length > 0)
+            if (newPoint || txtName.Text.Length > 0 && txtLatitude.Text.Length > 0 && txtLongitude.Text.Length > 0)
             {
                 txtName.Text = "";
                 txtLatitude.Text = "";
@@ -983,6 +1007,17 @@ namespace BasicGPSOuput
                         txtLongitude.Text = tempLook.Longitude.ToString();
                     }
                     txtName.Text = tempLook.name.ToString();
+                }
+                else
+                {
+                    //last position deleted - clear list and fields
+                    cboDestination.Items.Clear();
+                    cboDestination.Text = "";
+                    txtName.Text = "";
+                    txtLatitude.Text = "";
+                    txtLongitude.Text = "";
+                    this.pictureBox1.Visible = false;
+                    this.pictureBox2.Visible = false;
                 }
                 Application.DoEvents();
 
@@ -1928,7 +1963,7 @@ namespace BasicGPSOuput
             //return '2' if GPX file
             //return '3' if missing or unreadable
             //Else return '0'
-            StreamReader myDataStream;
+            StreamReader myDataStream = null;
             int fileType=0;
 
             try
@@ -1966,6 +2001,10 @@ namespace BasicGPSOuput
             }
             catch (System.Exception ex)
             {
+                if (myDataStream != null)
+                {
+                    myDataStream.Close();
+                }
                 MessageBox.Show("Error in 'checkImportFileType()': " + ex.Message.ToString());
                 return 3;
             }

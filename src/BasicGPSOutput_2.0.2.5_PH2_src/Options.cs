@@ -417,11 +417,13 @@ namespace BasicGPSOuput
         {
             try
             {
-                RegistryKey key1 = Registry.LocalMachine.OpenSubKey("ControlPanel\\GPS Settings", true);
-                if (key1.GetValue("Hide") != null)
-                    key1.DeleteValue("Hide");
-                if (key1.GetValue("Redirect") != null)
-                    key1.DeleteValue("Redirect");
+                using (RegistryKey key1 = Registry.LocalMachine.OpenSubKey("ControlPanel\\GPS Settings", true))
+                {
+                    if (key1.GetValue("Hide") != null)
+                        key1.DeleteValue("Hide");
+                    if (key1.GetValue("Redirect") != null)
+                        key1.DeleteValue("Redirect");
+                }
             }
             catch (Exception e)
             {
