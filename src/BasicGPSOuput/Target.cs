@@ -655,28 +655,27 @@ namespace BasicGPSOuput
                     System.IO.StreamReader myDataStream = new System.IO.StreamReader(path, Encoding.UTF8);
 
                     //Read caches
-                    string loadFile = myDataStream.ReadToEnd();
+                    string fileText = myDataStream.ReadToEnd();
                     myDataStream.Close();
 
                     //sort position data into list
-                    char sep145 = Convert.ToChar("|");
-                    char sep146 = Convert.ToChar(";");
+                    char entrySep = '|';
+                    char fieldSep = ';';
 
-                    string[] sepFile0053x = loadFile.Split(sep145);
+                    string[] entries = fileText.Split(entrySep);
 
-                    if (sepFile0053x.Length == 0) { return loader; }
+                    if (entries.Length == 0) { return loader; }
 
                     loader = new List<position>();
                     position pointer = new position();
-                    foreach (string location in sepFile0053x)
+                    foreach (string location in entries)
                     {
                         if (location != null)
                         {
                             if (location.Length > 6)
                             {
                                 //Name, Latitude, Longitude, Link, Status
-                                string line = location;
-                                string[] sepLine = line.Split(sep146);
+                                string[] sepLine = location.Split(fieldSep);
                                 if (sepLine.Length == 5)
                                 {
                                     try
