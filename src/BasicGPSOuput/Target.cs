@@ -1246,9 +1246,9 @@ namespace BasicGPSOuput
 
             XmlNodeList subLayer, laterLayer, floor;
             List<logEntry> entrys;
-            logEntry element = new logEntry();
+            logEntry log = new logEntry();
 
-            int element1 = 0;
+            int element = 0;
             int milestone = 0;
 
             string logType = "";
@@ -1277,7 +1277,7 @@ namespace BasicGPSOuput
                         position loader = new position();
                         entrys = new List<logEntry>();
 
-                        element1 = 1;
+                        element = 1;
                         loader.Latitude = Convert.ToDouble(node.Attributes[0].Value.ToString());
                         loader.Longitude = Convert.ToDouble(node.Attributes[1].Value.ToString());
 
@@ -1285,7 +1285,7 @@ namespace BasicGPSOuput
                         string longDesc = "";
                         string hint = "";
                         string name = "";
-                        string archived = "";
+                        string cacheName = "";
                         string fType = "";
                         string cont = "";
                         string dif = "";
@@ -1300,12 +1300,12 @@ namespace BasicGPSOuput
                             switch (local)
                             {
                                 case "name":
-                                    element1 = 2;
+                                    element = 2;
                                     name = data.InnerText.ToString();
                                     break;
 
                                 case "groundspeak:cache":
-                                    element1 = 3;
+                                    element = 3;
                                     laterLayer = data.ChildNodes;
                                     {
                                         foreach (XmlNode node1 in laterLayer)
@@ -1315,16 +1315,16 @@ namespace BasicGPSOuput
                                             {
                                                 //groundspeak:name
                                                 case "groundspeak:name":
-                                                    element1 = 4;
+                                                    element = 4;
                                                     if (node1.InnerText != null)
                                                     {
-                                                        archived = node1.InnerText.ToString();
+                                                        cacheName = node1.InnerText.ToString();
                                                     }
                                                     break;
 
                                                 case "groundspeak:long_description":
                                                     {
-                                                        element1 = 5;
+                                                        element = 5;
                                                         if (node1.InnerText != null)
                                                         {
                                                             longDesc = node1.InnerText.ToString();
@@ -1337,7 +1337,7 @@ namespace BasicGPSOuput
                                                     }
 
                                                 case "groundspeak:short_description":
-                                                    element1 = 6;
+                                                    element = 6;
                                                     {
                                                         if (node1.InnerText != null)
                                                         {
@@ -1351,7 +1351,7 @@ namespace BasicGPSOuput
                                                     }
 
                                                 case "groundspeak:encoded_hints":
-                                                    element1 = 7;
+                                                    element = 7;
                                                     {
                                                         if (node1.InnerText != null)
                                                         {
@@ -1429,50 +1429,50 @@ namespace BasicGPSOuput
                                                             case "groundspeak:log":
                                                                 {
                                                                     subLayer = node2.ChildNodes;
-                                                                    element = new logEntry();
+                                                                    log = new logEntry();
                                                                     foreach (XmlNode datum in subLayer)
                                                                     {
                                                                         local = datum.Name.ToString();
                                                                         switch (local)
                                                                         {
                                                                             case "groundspeak:date":
-                                                                                element.fDate = Convert.ToDateTime(datum.InnerText.ToString());
+                                                                                log.fDate = Convert.ToDateTime(datum.InnerText.ToString());
                                                                                 break;
                                                                             case "groundspeak:type":
                                                                                 if (datum.InnerText != null)
                                                                                 {
-                                                                                    element.type = datum.InnerText.ToString();
+                                                                                    log.type = datum.InnerText.ToString();
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    element.type = "[Unknown Log Type]";
+                                                                                    log.type = "[Unknown Log Type]";
                                                                                 }
                                                                                 break;
                                                                             case "groundspeak:finder":
                                                                                 if (datum.InnerText != null)
                                                                                 {
-                                                                                    element.Finder = datum.InnerText.ToString();
+                                                                                    log.Finder = datum.InnerText.ToString();
                                                                                 }
                                                                                 else
                                                                                 { 
-                                                                                    element.Finder = "[Unknown Finder]";
+                                                                                    log.Finder = "[Unknown Finder]";
                                                                                 }
                                                                                 break;
                                                                             case "groundspeak:text":
                                                                                 if (datum.InnerText != null)
                                                                                 {
-                                                                                    element.entry = datum.InnerText.ToString();
+                                                                                    log.entry = datum.InnerText.ToString();
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    element.entry = "[No Log Entry]";
+                                                                                    log.entry = "[No Log Entry]";
                                                                                 }
                                                                                     break;
                                                                             default:
                                                                                 break;
                                                                         }
                                                                     }
-                                                                    entrys.Add(element);
+                                                                    entrys.Add(log);
                                                                     break;
                                                                 }
 
@@ -1490,7 +1490,7 @@ namespace BasicGPSOuput
                                     break;
                             }
                         }
-                        element1 = 8;
+                        element = 8;
                         longDesc = longDesc.Replace("|", "");
                         longDesc = longDesc.Replace(";", "");
 
@@ -1500,8 +1500,8 @@ namespace BasicGPSOuput
                         hint = hint.Replace("|", "");
                         hint = hint.Replace(";", "");
 
-                        archived = archived.Replace("|", "");
-                        archived = archived.Replace(";", "");
+                        cacheName = cacheName.Replace("|", "");
+                        cacheName = cacheName.Replace(";", "");
 
                         fType = fType.Replace("|", "");
                         fType = fType.Replace(";", "");
@@ -1523,34 +1523,34 @@ namespace BasicGPSOuput
                         //move nums to loc structure
                         loader.code = name;
 
-                        if (archived.Length == 0 || archived.Equals(""))
+                        if (cacheName.Length == 0 || cacheName.Equals(""))
                         {
                             if (name.StartsWith("PK"))
                             {
-                                archived = "Parking Waypoint  ";
+                                cacheName = "Parking Waypoint  ";
                             }
                             if (name.StartsWith("GC"))
                             {
-                                archived = "Unknown Cache Waypoint  ";
+                                cacheName = "Unknown Cache Waypoint  ";
                             }
                             if (!name.StartsWith("GC") && !name.StartsWith("PK"))
                             {
-                                archived = "Additional Waypoint  ";
+                                cacheName = "Additional Waypoint  ";
                             }
                         }
-                        loader.link = "<?xml version='1.0' encoding='utf-8'?><gpx><code>" + name.ToString() + "</code><name>" + archived.ToString() + "</name><type>" + fType.ToString() 
+                        loader.link = "<?xml version='1.0' encoding='utf-8'?><gpx><code>" + name.ToString() + "</code><name>" + cacheName.ToString() + "</name><type>" + fType.ToString() 
                                             + "</type><contain>" + cont.ToString() + "</contain><diff>" + dif.ToString() + "</diff><ter>" + ter.ToString() 
                                             + "</ter><desc>" + shortDesc.ToString() + "---" + longDesc.ToString() + ".<br><br></desc><hint><b>HINT: " 
                                             + hint.ToString() + "</b></hint>" + logType.ToString() + "</gpx>";
 
-                        if (archived.Length < 28)
+                        if (cacheName.Length < 28)
                         {
-                            archived = archived.PadRight(28, ' ');
+                            cacheName = cacheName.PadRight(28, ' ');
                         }
 
-                        archived = archived.Substring(0, 27).ToString() + " (" + name.ToString() + ")";
+                        cacheName = cacheName.Substring(0, 27).ToString() + " (" + name.ToString() + ")";
 
-                        loader.name = archived;
+                        loader.name = cacheName;
                         outData.Add(loader);
                     }
                 }
@@ -1558,7 +1558,7 @@ namespace BasicGPSOuput
             }
             catch (System.Exception ex)
             {
-                if (element1 == 1)
+                if (element == 1)
                 {
                     MessageBox.Show("Error in 'loadGpxFormat': " + ex.Message.ToString() + "[file waypoint No: " + milestone.ToString() + "] - Commas(,) detected in Lat/Long Value! - You must set Demical Symbol to dot (.) in Windows Regional Settings.");
                 }
