@@ -1718,60 +1718,54 @@ namespace BasicGPSOuput
 
         public static string getDMFormat(string dim, double posValue)
         {
-            char filler = new char();
-            filler = ' ';
+            char filler = ' ';
             string data = "";
-            int Dx = 0;
-            double Mx = 0;
-            double Sx = 0;
-            double D = 0;
-            double M = 0;
-            double S = 0;
+            int degrees = 0;
+            double fraction = 0;
+            double minutes = 0;
             string Deg = "";
-            string Minutes = "";
-            string Seconds = "";
 
             if (dim.Equals("Lat"))
             {
                 //get N/S dimension
                 //ref lat = 51.26372 e.g 51 + 0.26372
                 //ref lon = -0.00485 e.g. 0 + -0.00485
-                Dx = Convert.ToInt32(decimal.Truncate(Convert.ToDecimal(posValue)));
+                degrees = Convert.ToInt32(decimal.Truncate(Convert.ToDecimal(posValue)));
 
-                if (Dx == 0)
+                if (degrees == 0)
                 {
-                    Mx = posValue;
+                    fraction = posValue;
                 }
                 else
                 {
-                    Mx = posValue % Dx;
-                    //Mx = 0.26372
+                    fraction = posValue % degrees;
+                    //fraction = 0.26372
                 }
                 
-                Sx = Math.Round((60 * Mx),4);
-                Deg = Dx.ToString();
+                minutes = Math.Round((60 * fraction),4);
+                Deg = degrees.ToString();
                 Deg = Deg.PadLeft(3, filler);
 
                 if (posValue > 0)
                 {
                     //Northern Dimension
-                    data = "N " + Deg.ToString() + '°' + " " + Sx.ToString("0.0###");
+                    data = "N " + Deg.ToString() + '°' + " " + minutes.ToString("0.0###");
                     return data;
                 }
                 if (posValue < 0)
                 {
                     //Southern Dimension
-                    Dx = Dx * -1;
-                    Sx = Sx * -1;
-                    Deg = Dx.ToString();
+                    degrees = degrees * -1;
+                    minutes = minutes * -1;
+                    Deg = degrees.ToString();
                     Deg = Deg.PadLeft(3, filler);
-                    data = "S " + Deg.ToString() + '°' + " " + Sx.ToString("0.0###");
+                    data = "S " + Deg.ToString() + '°' + " " + minutes.ToString("0.0###");
                     return data;
                 }
                 if (posValue == 0)
                 {
                     //special case Zero New Zone D = 0 M = 0 D = 0
-                    data = Deg.ToString() + '°' + " " + Sx.ToString("0.0###");
+                    data = Deg.ToString() + '°' + " " + minutes.ToString("0.0###");
                     return data;
                 }
                 return data;
@@ -1781,41 +1775,41 @@ namespace BasicGPSOuput
             if (dim.Equals("Long"))
             {
                 //get E/W dimension
-                Dx = Convert.ToInt32(decimal.Truncate(Convert.ToDecimal(posValue)));
-                if (Dx == 0)
+                degrees = Convert.ToInt32(decimal.Truncate(Convert.ToDecimal(posValue)));
+                if (degrees == 0)
                 {
-                    Mx = posValue;
+                    fraction = posValue;
                 }
                 else
                 {
-                    Mx = posValue % Dx;
+                    fraction = posValue % degrees;
                 }
 
-                Sx = Math.Round((60 * Mx), 4);
-                Deg = Dx.ToString();
+                minutes = Math.Round((60 * fraction), 4);
+                Deg = degrees.ToString();
                 Deg = Deg.PadLeft(3, filler);
 
                 if (posValue > 0)
                 {
                     //East Dimension
-                    data = "E " + Deg.ToString() + '°' + " " + Sx.ToString("0.0###");
+                    data = "E " + Deg.ToString() + '°' + " " + minutes.ToString("0.0###");
                     return data;
                 }
                 if (posValue < 0)
                 {
                     //West Dimension
-                    Dx = Dx * -1;
-                    Sx = Sx * -1;
-                    Deg = Dx.ToString();
+                    degrees = degrees * -1;
+                    minutes = minutes * -1;
+                    Deg = degrees.ToString();
                     Deg = Deg.PadLeft(3, filler);
 
-                    data = "W " + Deg.ToString() + '°' + " " + Sx.ToString("0.0###");
+                    data = "W " + Deg.ToString() + '°' + " " + minutes.ToString("0.0###");
                     return data;
                 }
                 if (posValue == 0)
                 {
                     //special case Zero New Zone D = 0 M = 0 D = 0
-                    data = Deg.ToString() + '°' + " " + Sx.ToString("0.0###");
+                    data = Deg.ToString() + '°' + " " + minutes.ToString("0.0###");
                     return data;
                 }
                 return data;
