@@ -170,55 +170,54 @@ namespace BasicGPSOuput
                     this.Width = 117;
                     dc.DrawEllipse(thickPen, 2, 2, 110, 110);
 
-                    Point[] topLeft9;
-                    Point[] topRightN, topLeftN, topRight9;
-                    Point[] botLeftS, botRightS, botRight9, botLeft9;
-                    Point[] leftRight3, leftLeftW, leftRight6, leftLeft9;
-                    Point[] rightRightE, rightLeftW, rightRight6, rightLeft3, rightRight9;
-                    Point[] testPoints;
+                    Point[] northTick, northLetter, nnwTick, wnwTick, swTick;
+                    Point[] eastTick, eastLetter, eneTick, nneTick, nwTick;
+                    Point[] southTick, southLetter, sseTick, eseTick, neTick;
+                    Point[] westTick, westLetter, wswTick, sswTick, seTick;
+                    Point[] headingPointer;
 
                     ///  North point
                     //  |    |    |
                     //  ------------
                     //       |
                     //      STAR
-                    topRightN = new Point[2];
-                    topRightN[0] = new Point(58, 3);
-                    topRightN[1] = new Point(58, 11);
+                    northTick = new Point[2];
+                    northTick[0] = new Point(58, 3);
+                    northTick[1] = new Point(58, 11);
 
-                    topLeftN = new Point[4];
-                    topLeftN[0] = new Point(54, 26);
-                    topLeftN[1] = new Point(54, 13);
-                    topLeftN[2] = new Point(63, 26);
-                    topLeftN[3] = new Point(63, 13);
+                    northLetter = new Point[4];
+                    northLetter[0] = new Point(54, 26);
+                    northLetter[1] = new Point(54, 13);
+                    northLetter[2] = new Point(63, 26);
+                    northLetter[3] = new Point(63, 13);
 
-                    topRightN = rotatePoints(topRightN, Origin, Convert.ToDouble(heading));
-                    topLeftN = rotatePoints(topLeftN, Origin, Convert.ToDouble(heading));
-                    dc.DrawLines(mypen, topRightN);
-                    dc.DrawLines(thickPen, topLeftN);
+                    northTick = rotatePoints(northTick, Origin, Convert.ToDouble(heading));
+                    northLetter = rotatePoints(northLetter, Origin, Convert.ToDouble(heading));
+                    dc.DrawLines(mypen, northTick);
+                    dc.DrawLines(thickPen, northLetter);
 
                     // South Point
 
                     //             |
                     //              ------------
                     //  |    |    |
-                    botRightS = new Point[2];
+                    southTick = new Point[2];
 
-                    botRightS[0] = new Point(58, 105);
-                    botRightS[1] = new Point(58, 112);
+                    southTick[0] = new Point(58, 105);
+                    southTick[1] = new Point(58, 112);
 
-                    botLeftS = new Point[6];
-                    botLeftS[0] = new Point(61, 92);
-                    botLeftS[1] = new Point(54, 92);
-                    botLeftS[2] = new Point(54, 98);
-                    botLeftS[3] = new Point(61, 98);
-                    botLeftS[4] = new Point(61, 104);
-                    botLeftS[5] = new Point(54, 104);
+                    southLetter = new Point[6];
+                    southLetter[0] = new Point(61, 92);
+                    southLetter[1] = new Point(54, 92);
+                    southLetter[2] = new Point(54, 98);
+                    southLetter[3] = new Point(61, 98);
+                    southLetter[4] = new Point(61, 104);
+                    southLetter[5] = new Point(54, 104);
 
-                    botRightS = rotatePoints(botRightS, Origin, Convert.ToDouble(heading));
-                    botLeftS = rotatePoints(botLeftS, Origin, Convert.ToDouble(heading));
-                    dc.DrawLines(mypen, botRightS);
-                    dc.DrawLines(thickPen, botLeftS);
+                    southTick = rotatePoints(southTick, Origin, Convert.ToDouble(heading));
+                    southLetter = rotatePoints(southLetter, Origin, Convert.ToDouble(heading));
+                    dc.DrawLines(mypen, southTick);
+                    dc.DrawLines(thickPen, southLetter);
                     
 
                     //West Point
@@ -228,22 +227,22 @@ namespace BasicGPSOuput
                     //              --  |  
                     //             |
                     //    W-point  |
-                    leftRight3 = new Point[2];
+                    westTick = new Point[2];
 
-                    leftRight3[0] = new Point(3, 56);
-                    leftRight3[1] = new Point(10, 56);
+                    westTick[0] = new Point(3, 56);
+                    westTick[1] = new Point(10, 56);
 
-                    leftLeft9 = new Point[5];
-                    leftLeft9[0] = new Point(11, 51);
-                    leftLeft9[1] = new Point(23, 54);
-                    leftLeft9[2] = new Point(15, 57);
-                    leftLeft9[3] = new Point(23, 61);
-                    leftLeft9[4] = new Point(11, 64);
+                    westLetter = new Point[5];
+                    westLetter[0] = new Point(11, 51);
+                    westLetter[1] = new Point(23, 54);
+                    westLetter[2] = new Point(15, 57);
+                    westLetter[3] = new Point(23, 61);
+                    westLetter[4] = new Point(11, 64);
 
-                    leftRight3 = rotatePoints(leftRight3, Origin, Convert.ToDouble(heading));
-                    leftLeft9 = rotatePoints(leftLeft9, Origin, Convert.ToDouble(heading));
-                    dc.DrawLines(mypen, leftRight3);
-                    dc.DrawLines(thickPen, leftLeft9);
+                    westTick = rotatePoints(westTick, Origin, Convert.ToDouble(heading));
+                    westLetter = rotatePoints(westLetter, Origin, Convert.ToDouble(heading));
+                    dc.DrawLines(mypen, westTick);
+                    dc.DrawLines(thickPen, westLetter);
                     
 
                     //East Point
@@ -252,76 +251,76 @@ namespace BasicGPSOuput
                     //  |   |    |
                     //   ---     |
                     //           |    E-point
-                    rightRightE = new Point[2];
+                    eastTick = new Point[2];
 
-                    rightRightE[0] = new Point(105, 56);
-                    rightRightE[1] = new Point(112, 56);
+                    eastTick[0] = new Point(105, 56);
+                    eastTick[1] = new Point(112, 56);
 
-                    rightLeft3 = new Point[7];
-                    rightLeft3[0] = new Point(102, 60);
-                    rightLeft3[1] = new Point(102, 51);
-                    rightLeft3[2] = new Point(96, 51);
-                    rightLeft3[3] = new Point(96, 58);
-                    rightLeft3[4] = new Point(96, 51);
-                    rightLeft3[5] = new Point(91, 51);
-                    rightLeft3[6] = new Point(91, 60);
+                    eastLetter = new Point[7];
+                    eastLetter[0] = new Point(102, 60);
+                    eastLetter[1] = new Point(102, 51);
+                    eastLetter[2] = new Point(96, 51);
+                    eastLetter[3] = new Point(96, 58);
+                    eastLetter[4] = new Point(96, 51);
+                    eastLetter[5] = new Point(91, 51);
+                    eastLetter[6] = new Point(91, 60);
 
-                    rightRightE = rotatePoints(rightRightE, Origin, Convert.ToDouble(heading));
-                    rightLeft3 = rotatePoints(rightLeft3, Origin, Convert.ToDouble(heading));
-                    dc.DrawLines(mypen, rightRightE);
-                    dc.DrawLines(thickPen, rightLeft3);
+                    eastTick = rotatePoints(eastTick, Origin, Convert.ToDouble(heading));
+                    eastLetter = rotatePoints(eastLetter, Origin, Convert.ToDouble(heading));
+                    dc.DrawLines(mypen, eastTick);
+                    dc.DrawLines(thickPen, eastLetter);
 
                     
-                    topRight9 = rotatePoints(topRightN, Origin, 22.5);
-                    dc.DrawLines(mypen, topRight9);
+                    nnwTick = rotatePoints(northTick, Origin, 22.5);
+                    dc.DrawLines(mypen, nnwTick);
 
-                    topLeft9 = rotatePoints(topRightN, Origin, 45d);
-                    dc.DrawLines(mypen, topLeft9);
+                    wnwTick = rotatePoints(nnwTick, Origin, 45d);
+                    dc.DrawLines(mypen, wnwTick);
 
-                    topLeftN = rotatePoints(topRightN, Origin, 67.5);
-                    dc.DrawLines(mypen, topLeftN);
-
-
-                    rightLeftW = rotatePoints(rightRightE, Origin, 22.5);
-                    dc.DrawLines(mypen, rightLeftW);
-
-                    rightRightE = rotatePoints(rightRightE, Origin, 45d);
-                    dc.DrawLines(mypen, rightRightE);
-
-                    rightRight9 = rotatePoints(rightRightE, Origin, 67.5);
-                    dc.DrawLines(mypen, rightRight9);
+                    swTick = rotatePoints(wnwTick, Origin, 67.5);
+                    dc.DrawLines(mypen, swTick);
 
 
-                    botRight9 = rotatePoints(botRightS, Origin, 22.5);
-                    dc.DrawLines(mypen,botRight9);
+                    eneTick = rotatePoints(eastTick, Origin, 22.5);
+                    dc.DrawLines(mypen, eneTick);
 
-                    botRightS = rotatePoints(botRightS,Origin,45);
-                    dc.DrawLines(mypen,botRightS);
+                    nneTick = rotatePoints(eneTick, Origin, 45d);
+                    dc.DrawLines(mypen, nneTick);
 
-                    botLeft9 = rotatePoints(botRightS,Origin,67.5);
-                    dc.DrawLines(mypen,botLeft9);
+                    nwTick = rotatePoints(nneTick, Origin, 67.5);
+                    dc.DrawLines(mypen, nwTick);
 
-                    leftRight6 = rotatePoints(leftRight3,Origin,22.5);
-                    dc.DrawLines(mypen,leftRight6);
 
-                    leftLeftW = rotatePoints(leftRight3, Origin, 45);
-                    dc.DrawLines(mypen, leftLeftW);
+                    sseTick = rotatePoints(southTick, Origin, 22.5);
+                    dc.DrawLines(mypen,sseTick);
 
-                    rightRight6 = rotatePoints(leftRight3, Origin, 67.5);
-                    dc.DrawLines(mypen, rightRight6);
+                    eseTick = rotatePoints(sseTick,Origin,45);
+                    dc.DrawLines(mypen,eseTick);
+
+                    neTick = rotatePoints(eseTick,Origin,67.5);
+                    dc.DrawLines(mypen,neTick);
+
+                    wswTick = rotatePoints(westTick,Origin,22.5);
+                    dc.DrawLines(mypen,wswTick);
+
+                    sswTick = rotatePoints(wswTick, Origin, 45);
+                    dc.DrawLines(mypen, sswTick);
+
+                    seTick = rotatePoints(sswTick, Origin, 67.5);
+                    dc.DrawLines(mypen, seTick);
                     
 
                     //round-relative pointer
 
-                    testPoints = new Point[3];
-                    testPoints[0] = new Point(58, 27);
-                    testPoints[1] = new Point(52, 38);
-                    testPoints[2] = new Point(64, 38);
+                    headingPointer = new Point[3];
+                    headingPointer[0] = new Point(58, 27);
+                    headingPointer[1] = new Point(52, 38);
+                    headingPointer[2] = new Point(64, 38);
                     
 
                     //this shows the heading of the device as an offset to the heading
                     dc.DrawLine(thickRed, Origin.X, 80, Origin.X, Origin.Y - 23);
-                    dc.FillPolygon(redBrush, testPoints);
+                    dc.FillPolygon(redBrush, headingPointer);
                     dc.DrawEllipse(thickPen, Origin.X - 3, Origin.Y - 3, 5, 5);
 
 
@@ -354,139 +353,138 @@ namespace BasicGPSOuput
                     this.Width = 234;
                     dc.DrawEllipse(thickPen, 4, 4, 220, 220);
 
-                    Point[] topLeft9;
-                    Point[] topRightN,topLeftN,topRight9;
-                    Point[] botLeftS,botRightS,botRight9,botLeft9;
-                    Point[] leftRight3,leftLeftW,leftRight6,leftLeft9;
-                    Point[] rightRightE, rightLeftW, rightRight6, rightLeft3, rightRight9;
-                    Point[] testPoints;
+                    Point[] northTick, northLetter, nnwTick, wnwTick, swTick;
+                    Point[] eastTick, eastLetter, eneTick, nneTick, nwTick;
+                    Point[] southTick, southLetter, sseTick, eseTick, neTick;
+                    Point[] westTick, westLetter, wswTick, sswTick, seTick;
+                    Point[] headingPointer;
 
 
                     //N
-                    topRightN = new Point[2];
-                    topRightN[0] = new Point(116, 3);
-                    topRightN[1] = new Point(116, 22);
+                    northTick = new Point[2];
+                    northTick[0] = new Point(116, 3);
+                    northTick[1] = new Point(116, 22);
 
-                    topLeftN = new Point[4];
-                    topLeftN[0] = new Point(108, 52);
-                    topLeftN[1] = new Point(108, 26);
-                    topLeftN[2] = new Point(126, 52);
-                    topLeftN[3] = new Point(126, 26);
+                    northLetter = new Point[4];
+                    northLetter[0] = new Point(108, 52);
+                    northLetter[1] = new Point(108, 26);
+                    northLetter[2] = new Point(126, 52);
+                    northLetter[3] = new Point(126, 26);
 
-                    topRightN = rotatePoints(topRightN, Origin,Convert.ToDouble(heading));
-                    topLeftN = rotatePoints(topLeftN, Origin,Convert.ToDouble(heading));
-                    dc.DrawLines(mypen,topRightN);
-                    dc.DrawLines(thickPen,topLeftN);
+                    northTick = rotatePoints(northTick, Origin,Convert.ToDouble(heading));
+                    northLetter = rotatePoints(northLetter, Origin,Convert.ToDouble(heading));
+                    dc.DrawLines(mypen,northTick);
+                    dc.DrawLines(thickPen,northLetter);
 
                     
                     //[S]outh
-                    botRightS = new Point[2];
+                    southTick = new Point[2];
 
-                    botRightS[0] = new Point(116, 210);
-                    botRightS[1] = new Point(116, 224);
+                    southTick[0] = new Point(116, 210);
+                    southTick[1] = new Point(116, 224);
 
-                    botLeftS = new Point[6];
-                    botLeftS[0] = new Point(122, 184);
-                    botLeftS[1] = new Point(108, 184);
-                    botLeftS[2] = new Point(108, 196);
-                    botLeftS[3] = new Point(122, 196);
-                    botLeftS[4] = new Point(122, 208);
-                    botLeftS[5] = new Point(108, 208);
-                    botRightS = rotatePoints(botRightS, Origin,Convert.ToDouble(heading));
-                    botLeftS = rotatePoints(botLeftS, Origin ,Convert.ToDouble(heading));
-                    dc.DrawLines(mypen,botRightS);
-                    dc.DrawLines(thickPen,botLeftS);
+                    southLetter = new Point[6];
+                    southLetter[0] = new Point(122, 184);
+                    southLetter[1] = new Point(108, 184);
+                    southLetter[2] = new Point(108, 196);
+                    southLetter[3] = new Point(122, 196);
+                    southLetter[4] = new Point(122, 208);
+                    southLetter[5] = new Point(108, 208);
+                    southTick = rotatePoints(southTick, Origin,Convert.ToDouble(heading));
+                    southLetter = rotatePoints(southLetter, Origin ,Convert.ToDouble(heading));
+                    dc.DrawLines(mypen,southTick);
+                    dc.DrawLines(thickPen,southLetter);
                     
                     // west
-                    leftRight3 = new Point[2];
+                    westTick = new Point[2];
 
-                    leftRight3[0] = new Point(6, 112);
-                    leftRight3[1] = new Point(20, 112);
+                    westTick[0] = new Point(6, 112);
+                    westTick[1] = new Point(20, 112);
 
-                    leftLeft9 = new Point[5];
-                    leftLeft9[0] = new Point(22, 102);
-                    leftLeft9[1] = new Point(46, 108);
-                    leftLeft9[2] = new Point(30, 114);
-                    leftLeft9[3] = new Point(46, 122);
-                    leftLeft9[4] = new Point(22, 128);
+                    westLetter = new Point[5];
+                    westLetter[0] = new Point(22, 102);
+                    westLetter[1] = new Point(46, 108);
+                    westLetter[2] = new Point(30, 114);
+                    westLetter[3] = new Point(46, 122);
+                    westLetter[4] = new Point(22, 128);
                     
-                    leftRight3 = rotatePoints(leftRight3, Origin,Convert.ToDouble(heading));
-                    leftLeft9 = rotatePoints(leftLeft9, Origin,Convert.ToDouble(heading));
-                    dc.DrawLines(mypen,leftRight3);
-                    dc.DrawLines(thickPen,leftLeft9);
+                    westTick = rotatePoints(westTick, Origin,Convert.ToDouble(heading));
+                    westLetter = rotatePoints(westLetter, Origin,Convert.ToDouble(heading));
+                    dc.DrawLines(mypen,westTick);
+                    dc.DrawLines(thickPen,westLetter);
                     
 
                     // east
-                    rightRightE = new Point[2];
+                    eastTick = new Point[2];
 
-                    rightRightE[0] = new Point(210, 112);
-                    rightRightE[1] = new Point(224, 112);
+                    eastTick[0] = new Point(210, 112);
+                    eastTick[1] = new Point(224, 112);
 
-                    rightLeft3 = new Point[7];
-                    rightLeft3[0] = new Point(204, 120);
-                    rightLeft3[1] = new Point(204, 102);
-                    rightLeft3[2] = new Point(192, 102);
-                    rightLeft3[3] = new Point(192, 116);
-                    rightLeft3[4] = new Point(192, 102);
-                    rightLeft3[5] = new Point(182, 102);
-                    rightLeft3[6] = new Point(182, 120);
+                    eastLetter = new Point[7];
+                    eastLetter[0] = new Point(204, 120);
+                    eastLetter[1] = new Point(204, 102);
+                    eastLetter[2] = new Point(192, 102);
+                    eastLetter[3] = new Point(192, 116);
+                    eastLetter[4] = new Point(192, 102);
+                    eastLetter[5] = new Point(182, 102);
+                    eastLetter[6] = new Point(182, 120);
 
-                    rightRightE = rotatePoints(rightRightE, Origin,Convert.ToDouble(heading));
-                    rightLeft3 = rotatePoints(rightLeft3, Origin, Convert.ToDouble(heading));
-                    dc.DrawLines(mypen,rightRightE);
-                    dc.DrawLines(thickPen,rightLeft3);
+                    eastTick = rotatePoints(eastTick, Origin,Convert.ToDouble(heading));
+                    eastLetter = rotatePoints(eastLetter, Origin, Convert.ToDouble(heading));
+                    dc.DrawLines(mypen,eastTick);
+                    dc.DrawLines(thickPen,eastLetter);
                     
-                    topRight9 = rotatePoints(topRightN,Origin,22.5);
-                    dc.DrawLines(mypen,topRight9);
+                    nnwTick = rotatePoints(northTick,Origin,22.5);
+                    dc.DrawLines(mypen,nnwTick);
 
-                    topLeft9 = rotatePoints(topRightN,Origin,45d);
-                    dc.DrawLines(mypen,topLeft9);
+                    wnwTick = rotatePoints(nnwTick,Origin,45d);
+                    dc.DrawLines(mypen,wnwTick);
 
-                    topLeftN = rotatePoints(topRightN,Origin,67.5);
-                    dc.DrawLines(mypen,topLeftN);
-
-
-                    rightLeftW = rotatePoints(rightRightE, Origin, 22.5);
-                    dc.DrawLines(mypen, rightLeftW);
-
-                    rightRightE = rotatePoints(rightRightE, Origin, 45d);
-                    dc.DrawLines(mypen, rightRightE);
-
-                    rightRight9 = rotatePoints(rightRightE, Origin, 67.5);
-                    dc.DrawLines(mypen, rightRight9);
+                    swTick = rotatePoints(wnwTick,Origin,67.5);
+                    dc.DrawLines(mypen,swTick);
 
 
-                    botRight9 = rotatePoints(botRightS,Origin,22.5);
-                    dc.DrawLines(mypen,botRight9);
+                    eneTick = rotatePoints(eastTick, Origin, 22.5);
+                    dc.DrawLines(mypen, eneTick);
 
-                    botRightS = rotatePoints(botRightS, Origin,45);
-                    dc.DrawLines(mypen,botRightS);
+                    nneTick = rotatePoints(eneTick, Origin, 45d);
+                    dc.DrawLines(mypen, nneTick);
 
-                    botLeft9 = rotatePoints(botRightS,Origin,67.5);
-                    dc.DrawLines(mypen,botLeft9);
+                    nwTick = rotatePoints(nneTick, Origin, 67.5);
+                    dc.DrawLines(mypen, nwTick);
 
-                    leftRight6 = rotatePoints(leftRight3,Origin,22.5);
-                    dc.DrawLines(mypen,leftRight6);
 
-                    leftLeftW = rotatePoints(leftRight3, Origin, 45);
-                    dc.DrawLines(mypen, leftLeftW);
+                    sseTick = rotatePoints(southTick,Origin,22.5);
+                    dc.DrawLines(mypen,sseTick);
 
-                    rightRight6 = rotatePoints(leftRight3, Origin, 67.5);
-                    dc.DrawLines(mypen, rightRight6);
+                    eseTick = rotatePoints(sseTick, Origin,45);
+                    dc.DrawLines(mypen,eseTick);
+
+                    neTick = rotatePoints(eseTick,Origin,67.5);
+                    dc.DrawLines(mypen,neTick);
+
+                    wswTick = rotatePoints(westTick,Origin,22.5);
+                    dc.DrawLines(mypen,wswTick);
+
+                    sswTick = rotatePoints(wswTick, Origin, 45);
+                    dc.DrawLines(mypen, sswTick);
+
+                    seTick = rotatePoints(sswTick, Origin, 67.5);
+                    dc.DrawLines(mypen, seTick);
 
                     //round-relative pointer
 
-                    testPoints = new Point[3];
-                    testPoints[0] = new Point(116, 54);
-                    testPoints[1] = new Point(104, 76);
-                    testPoints[2] = new Point(128, 76);
+                    headingPointer = new Point[3];
+                    headingPointer[0] = new Point(116, 54);
+                    headingPointer[1] = new Point(104, 76);
+                    headingPointer[2] = new Point(128, 76);
 
                     //this shows the heading of the device as an offset to the heading
                     using (Pen headingPen = new Pen(Color.Red, 4f))
                     {
                         dc.DrawLine(headingPen, Origin.X, 160, Origin.X, Origin.Y - 46);
                     }
-                    dc.FillPolygon(redBrush, testPoints);
+                    dc.FillPolygon(redBrush, headingPointer);
                     dc.DrawEllipse(thickPen, Origin.X - 6, Origin.Y - 6, 10, 10);
 
                     //--------------------------------
