@@ -311,10 +311,6 @@ namespace BasicGPSOuput
 
         private void Options_Load(object sender, System.EventArgs e)
         {
-            string fName = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
-
-            fName = fName + "\\BasicGPS.opts";
-
             defaultOptions = new SetupOptions();
             defaultOptions.loadDefaults();
 

@@ -533,9 +533,7 @@ namespace BasicGPSOuput
                 if (newPoint)
                 {
                     //setup new point
-                    object s = new object();
-                    System.EventArgs g = new System.EventArgs();
-                    this.btnNew_Click(s, g);
+                    this.btnNew_Click(this, EventArgs.Empty);
                     Application.DoEvents();
                     txtName.Text = "";
                     if (myOptions.posUnits.Equals("DMSFormat"))
@@ -556,9 +554,7 @@ namespace BasicGPSOuput
                     //open import dialog only
 
                     importDirect = false;
-                    object s = new object();
-                    System.EventArgs g = new System.EventArgs();
-                    this.btnImport_Click(s, g);
+                    this.btnImport_Click(this, EventArgs.Empty);
                     Application.DoEvents();
                     Application.DoEvents();
                     this.Close();
@@ -761,7 +757,6 @@ namespace BasicGPSOuput
 
         private void sortLocationAlpha()
         {
-            List<position> output = new List<position>();
             try
             {
                 Positions.Sort(delegate(position p1, position p2) { return p1.name.CompareTo(p2.name); });
@@ -1023,9 +1018,7 @@ namespace BasicGPSOuput
                 if (newPoint)
                 {
                     //setup new point
-                    object s = new object();
-                    System.EventArgs g = new System.EventArgs();
-                    this.btnNew_Click(s, g);
+                    this.btnNew_Click(this, EventArgs.Empty);
                     Application.DoEvents();
                     txtName.Text = "";
                     if (myOptions.posUnits.Equals("DMSFormat"))
@@ -1077,7 +1070,7 @@ namespace BasicGPSOuput
                             //check length of cache name - pad out if less than 22
                             if (datax.Length < 22)
                             {
-                                datax = datax.PadRight(22, Convert.ToChar(" "));
+                                datax = datax.PadRight(22, ' ');
                             }
 
                             loader.name = datax.Substring(0, 22).ToString() + " (" + gcnumber.ToString() + ")";
