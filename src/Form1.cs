@@ -416,8 +416,6 @@ namespace BasicGPSOuput
 
         private void menuExit_Click(object sender, EventArgs e)
         {
-            timer1.Enabled = false;
-            gps.Close();
             Close();
         }
     }
