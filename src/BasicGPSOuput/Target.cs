@@ -332,7 +332,6 @@ namespace BasicGPSOuput
 		{
             position loader = new position();
             bool exists = false;
-            double latd, longd;
 
             //strip separator chars from names
             txtName.Text = txtName.Text.Replace("|", "");
@@ -340,9 +339,8 @@ namespace BasicGPSOuput
 
             if (txtName.Text.Length > 0 && txtLatitude.Text.Length > 0 && txtLongitude.Text.Length > 0)
             {
-                if (!myOptions.posUnits.Equals("DMSFormat") && !(Double.TryParse(txtLatitude.Text, out latd) && Double.TryParse(txtLongitude.Text, out longd)))
+                if (!myOptions.posUnits.Equals("DMSFormat") && !checkDecimalInput())
                 {
-                    MessageBox.Show("Please Check Position Data!", "BasicGPS", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                     return;
                 }
 
@@ -597,10 +595,8 @@ namespace BasicGPSOuput
             }
             else
             {
-                double latd, longd;
-                if (!(Double.TryParse(txtLatitude.Text, out latd) && Double.TryParse(txtLongitude.Text, out longd)))
+                if (!checkDecimalInput())
                 {
-                    MessageBox.Show("Please Check Position Data!", "BasicGPS", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                     return;
                 }
                 tarLatitude = Convert.ToDouble(txtLatitude.Text);
@@ -1999,6 +1995,18 @@ namespace BasicGPSOuput
         #endregion
 
         #region LAT AND LONG VALIDATION
+
+        private bool checkDecimalInput()
+        {
+            //both fields must be numbers in decimal mode
+            double latd, longd;
+            if (Double.TryParse(txtLatitude.Text, out latd) && Double.TryParse(txtLongitude.Text, out longd))
+            {
+                return true;
+            }
+            MessageBox.Show("Please Check Position Data!", "BasicGPS", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+            return false;
+        }
 
         private bool CheckPositionValid(double latx, double longx)
         {
